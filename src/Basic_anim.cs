@@ -141,11 +141,14 @@ public class Basic_anim : MonoBehaviour {
 // Use this for initialization
     void Start()
     {
+        if(!bot)
+        {
          easy.me.iam=gameObject;
          easy.me.player=gameObject;
          easy.me.pp_start_pos=transform.position;
          easy.me.pp_start_rot=transform.rotation;
          easy.me.scriptplayer=this;
+        }
 
 
         if(gameObject.GetComponent<Rigidbody>()!=null)
@@ -237,9 +240,7 @@ public class Basic_anim : MonoBehaviour {
         pos.y+=0.35f;
         Debug.DrawLine(pos, pos + transform.forward * 0.5f,Color.red,1f);
         
-        // The second argument is used as a direction, so a point position is passed where a
-        // direction is expected.
-        if(Physics.Raycast(pos, pos + transform.forward,out tt,0.5f, layer))
+        if(Physics.Raycast(pos, transform.forward,out tt,0.5f, layer))
         {
             surfaceNormal = Vector3.Lerp(surfaceNormal, tt.normal, lerpSpeed * Time.deltaTime);
             return tt.collider.gameObject;
@@ -559,9 +560,9 @@ public class Basic_anim : MonoBehaviour {
 
 
         }
-        // Death needs life below zero, not at zero, so a character starting with 5 life survives
-        // five single hits and dies on the sixth; dead stops this block from running twice.
-        if(life<0 && !dead)
+        // Death comes at zero life, so a character starting with 5 life dies on the fifth single
+        // hit; dead stops this block from running twice.
+        if(life<=0 && !dead)
         {
             
             dead=true;
@@ -678,7 +679,7 @@ public class Basic_anim : MonoBehaviour {
 
         // No layer mask is passed here, unlike hit_forward; a hit within 0.3 units counts as
         // ground.
-        if(Physics.Raycast(transform.position, transform.position-transform.up*0.5f,out tt,100))
+        if(Physics.Raycast(transform.position, -transform.up,out tt,100))
         {
             if(tt.distance>0.3f)
             {OnGroud=false;}
@@ -967,9 +968,8 @@ if(!bot)
         {
             easy.me.life--;
             easy.me.UIlife.change(easy.me.life);
-            // This tests the component's own life, while the value lowered above is the shared
-            // easy.me.life.
-            if(life<=0)
+            // The level ends when the shared easy.me.life lowered above reaches zero.
+            if(easy.me.life<=0)
             {
                 easy.me.finish();
             }

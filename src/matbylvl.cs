@@ -25,8 +25,8 @@ public class matbylvl : MonoBehaviour
     {
         for (int i = arr.Length - 1; i > 0; i--)
         {
-            // r runs from 0 to i-1, so each element is swapped with an earlier one.
-            int r = UnityEngine.Random.Range(0, i);
+            // r runs from 0 to i, so an element may also stay where it is.
+            int r = UnityEngine.Random.Range(0, i + 1);
             T tmp = arr[i];
             arr[i] = arr[r];
             arr[r] = tmp;
