@@ -38,10 +38,12 @@ public static class Level
 
 	public static easy Build(int bots = 1)
 	{
+		GameObject rig = Point("Camera rig", Vector3.zero);
+		rig.AddComponent<AutoCam>();
 		GameObject cam = Point("Main Camera", new Vector3(0, 12, -16), "MainCamera");
 		cam.transform.LookAt(Vector3.zero);
 		cam.AddComponent<Camera>();
-		cam.AddComponent<AutoCam>();
+		cam.transform.parent = rig.transform;
 
 		GameObject ground = Point("Ground", Vector3.zero, "Terrain");
 		ground.layer = Ground_layer;
@@ -74,7 +76,7 @@ public static class Level
 		e.inpot = new List<easy.control> { new easy.control(), new easy.control(), new easy.control(), new easy.control() };
 		e.create_player = true;
 		e.bot_nombre = bots;
-		e.cam = cam;
+		e.cam = rig;
 		e.objend = new GameObject("End");
 		e.layer_ground = 1 << Ground_layer;
 		e.son_take_bonus = level.AddComponent<AudioSource>();
