@@ -25,7 +25,6 @@ public static class Level
 		go.AddComponent<Animator>().Play("move");
 		Basic_anim anim = go.AddComponent<Basic_anim>();
 		anim.make = "no";
-		anim.Action = new List<Basic_anim.Anim>();
 		return go;
 	}
 

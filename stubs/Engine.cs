@@ -165,6 +165,20 @@ namespace UnityEngine
 				if (inScene) scene.Add(d); else scene.Remove(d);
 			}
 		}
+		// As Unity's serializer does: a script's serialized strings, arrays and lists start empty, not null.
+		internal static void SerializedDefaults(MonoBehaviour mb)
+		{
+			for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(mb) != null) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(mb, string.Empty);
+					else if (ft.IsArray) f.SetValue(mb, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(mb, Activator.CreateInstance(ft));
+				}
+		}
+
 		internal static void Wake(MonoBehaviour mb)
 		{
 			mb.awoken = true;

@@ -139,6 +139,7 @@ namespace UnityEngine
 				return c;
 			}
 			components.Add(c);
+			if (c is MonoBehaviour script) Engine.SerializedDefaults(script);
 			if (c is MonoBehaviour mb && inScene && activeInHierarchy) Engine.Wake(mb);
 			return c;
 		}
