@@ -182,7 +182,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) => bools[name] = value;
 		public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
 		public void SetFloat(string name, float value) => floats[name] = value;
-		public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0;
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
 			new AnimatorStateInfo { fullPathHash = StringToHash(state), normalizedTime = stateTime / Length, length = Length };
 		/// <summary>A fixed hash of the text (FNV-1a).</summary>
@@ -208,7 +207,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		double playedAt = double.NegativeInfinity;
 		public void Play() => playedAt = Engine.time;
-		public void Stop() => playedAt = double.NegativeInfinity;
 		public bool isPlaying => clip != null && Engine.time < playedAt + clip.length;
 	}
 }

@@ -46,7 +46,6 @@ namespace UnityEngine
 		public Vector3 normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform => collider.transform;
 	}
 
 	public class Rigidbody : Component
@@ -65,7 +64,6 @@ namespace UnityEngine
 		public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
 		public void Stop() => stopped = true;
 		public void Resume() => stopped = false;
-		public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0;
 	}
 
 	public static class Physics

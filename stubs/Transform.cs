@@ -50,7 +50,6 @@ namespace UnityEngine
 		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 InverseTransformPoint(Vector3 p) => Quaternion.Inverse(rotation) * (p - position);
-		public Vector3 TransformPoint(Vector3 p) => position + rotation * p;
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
