@@ -88,7 +88,7 @@ namespace UnityEngine
 		}
 
 		static bool Runs(MonoBehaviour mb) => mb.enabled && !mb.destroyed && mb.gameObject.inScene && mb.gameObject.activeInHierarchy;
-		static List<MonoBehaviour> Live() => scene.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).Where(Runs).ToList();
+		static List<MonoBehaviour> Live() => scene.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(Runs).ToList();
 		internal static List<T> Components<T>() where T : Component =>
 			scene.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => !(c is Behaviour b) || b.enabled).ToList();
 		static void Broadcast(string method)

@@ -139,8 +139,11 @@ namespace UnityEngine
 				return c;
 			}
 			components.Add(c);
-			if (c is MonoBehaviour script) Engine.SerializedDefaults(script);
-			if (c is MonoBehaviour mb && inScene && activeInHierarchy) Engine.Wake(mb);
+			if (c is MonoBehaviour mb)
+			{
+				Engine.SerializedDefaults(mb);
+				if (inScene && activeInHierarchy) Engine.Wake(mb);
+			}
 			return c;
 		}
 
