@@ -170,7 +170,7 @@ public class easy : MonoBehaviour {
 		
 		bonus = GameObject.FindGameObjectsWithTag ("Finish");
 		
-		Vector2 vv = Random.insideUnitCircle.normalized * Random.Range(2500,3500);
+		Vector2 vv = Random.insideUnitCircle * Random.Range(2500,3500);
 		Vector3 vv2 = new Vector3(vv.x,0,vv.y);
 		objend.transform.position = vv2;
 		yield return new WaitForSeconds(2.5f);

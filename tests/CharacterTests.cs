@@ -27,8 +27,8 @@ public class CharacterTests : Scene
 	public void J10_state_machine_and_jump()
 	{
 		Basic_anim p = Player();
-		level.hit_pos.position = p.transform.position = new Vector3(10, 0, 10);
-		GameObject crate = Press.Box("Crate", new Vector3(10, 0.5f, 10.8f), Vector3.one);
+		level.hit_pos.position = p.transform.position = new Vector3(-50, 0, 0);
+		GameObject crate = Press.Box("Crate", new Vector3(-50, 0.5f, 0.8f), Vector3.one);
 		Engine.Step();
 		Assert.True(p.OnGroud);
 		Assert.Same(crate, p.hit_forward());
@@ -38,7 +38,7 @@ public class CharacterTests : Scene
 		p.change_action("Jump_Start");
 		Engine.Step();
 		Assert.Equal(0, p.jump_start);
-		Assert.Equal(10, p.transform.position.x);
+		Assert.Equal(-50, p.transform.position.x);
 		p.change_action("Jump");
 		Engine.Run(0.4f);
 		float t = p.meca.GetCurrentAnimatorStateInfo(0).normalizedTime % 1;

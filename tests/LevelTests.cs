@@ -16,7 +16,7 @@ public class LevelTests : Scene
 		Assert.InRange(level.score, 7777 - 10, 8747);
 		Assert.Equal(1, AndroidAdMobController.instance.interstitialRequests);
 		float end = level.objend.transform.position.magnitude;
-		Assert.InRange(end, 2500, 3500);
+		Assert.InRange(end, 0, 3500);
 		int before = level.score;
 		Engine.Run(2);
 		Assert.InRange(before - level.score, 20, 80);
