@@ -37,13 +37,10 @@ public class EasyTouch : MonoBehaviour
 	{
 		bool down = Input.GetMouseButton(0);
 		if (!down && !touching) return;
+		bool starting = down && !touching;
+		if (starting) { touching = true; dragging = false; start = Input.mousePosition; }
 		Gesture g = Make();
-		if (down && !touching)
-		{
-			touching = true; dragging = false; start = g.position;
-			g = Make();
-			On_TouchStart?.Invoke(g);
-		}
+		if (starting) On_TouchStart?.Invoke(g);
 		if (down)
 		{
 			if (!dragging && g.swipeVector.magnitude > dragThreshold) { dragging = true; On_DragStart?.Invoke(g); }
