@@ -714,11 +714,11 @@ public class Basic_anim : MonoBehaviour {
         {
             transform.position=easy.me.gopos.transform.position ;
           transform.rotation=easy.me.gopos.transform.rotation;
-          nav.Stop();
+          if(nav!=null){nav.Stop();}
         }
         else
         {
-            nav.Resume();
+            if(nav!=null){nav.Resume();}
         }
 
 
@@ -1061,7 +1061,7 @@ if(!bot)
 
     public float last_velocity;
 
-    public void OnColliderStay(Collision Other)
+    public void OnCollisionStay(Collision Other)
     { 
 
 

@@ -171,7 +171,7 @@ public class Katana : MonoBehaviour {
         }
         if (dead) return;
 
-        Vector3 point = gesture.GetTouchToWorldPoint (gesture.pickedObject .transform.position);
+        Vector3 point = gesture.GetTouchToWorldPoint ((gesture.pickedObject != null ? gesture.pickedObject : gameObject).transform.position);
 
         gestureangle = gesture.GetSwipeOrDragAngle();
         

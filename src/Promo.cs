@@ -74,7 +74,7 @@ public class Promo	:	MonoBehaviour	,	IPointerDownHandler	{
 			Debug.Log("Loading assigné"+AutoPromoPicture);
 			yield	return loadedtexture;
 			Debug.Log("texture Chargée");
-			if(hasNetwork){
+			if(hasNetwork && loadedtexture.error == null){
 				gameObject.GetComponent<UnityEngine.UI.RawImage>().texture	=	loadedtexture.texture;              
 				Debug.Log("Network Loading External promo pic");
 			}	else	{

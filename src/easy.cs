@@ -452,10 +452,6 @@ public class easy : MonoBehaviour {
 		Debug.Log ("Player_Shoot");
 		score += Random.Range(150,300);
 		
-		player.BroadcastMessage(    "sf",SendMessageOptions.DontRequireReceiver);
-		
-		bot_cow.BroadcastMessage(   "sf",SendMessageOptions.DontRequireReceiver);
-		
 		player.GetComponent <Animator>().Play	(	"Cowboy"		);
 		player.GetComponent <Animator>().Play	(	"hit"			);
 		bot_cow.GetComponent<Animator>().Play	(	"dead"			);

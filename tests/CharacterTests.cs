@@ -87,6 +87,7 @@ public class CharacterTests : Scene
 	[Fact]
 	public void J12_damage_and_death()
 	{
+		Object.Destroy(GameManager.me.perso[1].iam.GetComponent<NavMeshAgent>());
 		Basic_anim p = Player();
 		Basic_anim bot = Spawn(new Vector3(0, 0, 5));
 		bot.Action = new List<Basic_anim.Anim> { new Basic_anim.Anim { mode = Basic_anim.Imake.atk } };

@@ -34,6 +34,10 @@ public class KatanaTests : Scene
 		Press.Drag(new Vector2(500, 200), new Vector2(500, 400));
 		Assert.True(player.meca.GetCurrentAnimatorStateInfo(0).IsName("atk1"));
 		Assert.True(bot.meca.GetCurrentAnimatorStateInfo(0).IsName("idle"));
+		player.meca.Play("idle");
+		Camera.main.transform.LookAt(new Vector3(0, 100, 0));
+		Press.Drag(new Vector2(500, 200), new Vector2(500, 400));
+		Assert.True(player.meca.GetCurrentAnimatorStateInfo(0).IsName("atk3"));
 		Engine.Run(0.9f);
 		Assert.StartsWith("atk", new[] { 1, 2, 3, 4, 5, 6, 7, 8 }.Select(i => "atk" + i).Single(s => bot.meca.GetCurrentAnimatorStateInfo(0).IsName(s)));
 		int score = level.score;
