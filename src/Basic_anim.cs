@@ -165,9 +165,6 @@ public class Basic_anim : MonoBehaviour {
         {nav =gameObject.GetComponent<NavMeshAgent>();}
 
          
-         Vector3 hh=transform.position;
-         hh+=transform.forward*10;
-         hh.y=1.5f;
 
 
             if(bot==true)
@@ -195,8 +192,6 @@ public class Basic_anim : MonoBehaviour {
             }
             else
             {
-                 GameObject zzz=stuff_obj[GameManager.me.incar];
-
                         GameObject weapon=Instantiate(stuff_obj[GameManager.me.incar],stuffpos.transform.localPosition,Quaternion.identity)as GameObject;
                         weapon.transform.parent=stuffpos.transform;
                         weapon.transform.localEulerAngles=Vector3.zero;
@@ -331,7 +326,7 @@ public class Basic_anim : MonoBehaviour {
     public void Explosion(GameObject expl)
     {
         Debug.Log("Explosion");
-        GameObject GO=Instantiate(expl,transform.position,Quaternion.identity)as GameObject;
+        Instantiate(expl,transform.position,Quaternion.identity);
         // Casting a sphere of radius 15 upward over 15 units catches everything within about 15
         // units of the center, including objects above; dmg_explo then scales the push by
         // distance.
@@ -340,7 +335,7 @@ public class Basic_anim : MonoBehaviour {
         {
             if(tt[i].collider.gameObject!=gameObject)
             {
-                tt[i].collider.gameObject.transform.gameObject.SendMessage("dmg_explo",this,SendMessageOptions.DontRequireReceiver);
+                tt[i].collider.gameObject.SendMessage("dmg_explo",this,SendMessageOptions.DontRequireReceiver);
             }
         }
         
@@ -363,9 +358,7 @@ public class Basic_anim : MonoBehaviour {
     public void Jump_Start()
      {
                 Debug.Log("Jump_Start");
-                Vector3 pos=transform.position;
-
-                jump_start=pos.y;
+                jump_start=transform.position.y;
 
      }
 
@@ -469,8 +462,6 @@ public class Basic_anim : MonoBehaviour {
         int dd=select_action(action.make);
         if(dd!=-1)   
        {
-            float ddd=Action[dd].atk_power;
-
        // The knockback points away from the attacker with a fixed size of 0.5, whatever the
        // atk_power is.
        velocity_boost_on_impact=(transform.position-action.gameObject.transform.position).normalized*0.5f;
@@ -615,11 +606,9 @@ public class Basic_anim : MonoBehaviour {
                      float maxAngleToDetectEnemy=5;
                      Vector3 localTarget = transform.InverseTransformPoint (Target.transform.position);
                      float angleToTarget = Mathf.Atan2 (localTarget.x, localTarget.z) * Mathf.Rad2Deg;
-                     // The sign of 1 is always 1, so aimFactor keeps the sign of the angle.
-                     float sign =  Mathf.Sign(1);
                      // Multiplying by 5 saturates the steering at ±1 as soon as the target is more
                      // than 0.2 degrees off-axis.
-                     float aimFactor = Mathf.Clamp( angleToTarget * maxAngleToDetectEnemy, -1, 1) * sign;
+                     float aimFactor = Mathf.Clamp( angleToTarget * maxAngleToDetectEnemy, -1, 1);
                      bh=aimFactor;
 
                     lookme(Target);
@@ -672,8 +661,6 @@ public class Basic_anim : MonoBehaviour {
     public void hit_ground()
     {
         RaycastHit tt;
-        int layer=1 << gameObject.layer;
-        layer=~layer;
 
         Debug.DrawLine(transform.position, transform.position-transform.up*0.5f,Color.green,1f);
 
@@ -750,7 +737,7 @@ public class Basic_anim : MonoBehaviour {
         else
         {
             player_now();
-            Distance =Vector3.Distance(transform.position, easy.me.hit_pos.transform.position);
+            Distance =Vector3.Distance(transform.position, easy.me.hit_pos.position);
             // For the player, the forward input comes from the distance to the hit point: 5 units
             // or more gives full input, and 2.5 gives half.
             bv=Mathf.Clamp(Distance/5,0,1);
@@ -829,10 +816,6 @@ if(!bot)
         new_velocity+=velocity_jump;
 
 
-
-        Vector3 fairygravity=Vector3.zero;
-        if(gravity)
-        {fairygravity.y-=(9.6f);}
 
 
         // Both boosts decay toward zero at 60 units per second, so a boost of 6 lasts about 0.1 s.
@@ -913,9 +896,7 @@ if(!bot)
         {
                 return;
         }
-            float distance= Vector3.Distance(transform.position, easy.me.hit_pos.transform.position);
-
-        nav.SetDestination (easy.me.hit_pos.transform.position);
+        nav.SetDestination (easy.me.hit_pos.position);
     }
     //=================================================
 
@@ -1153,14 +1134,14 @@ if(!bot)
     {
         // Returns -1 for "no" or when no entry in Action has the parsed mode; if two entries share
         // a mode, the first one wins.
-        if(select.ToString()!="no")
+        if(select!="no")
         {
              for (int i=0 ; i < Action.Count ; i++)
             {
                 // Parses the action name into Imake on every loop pass; an action name that is not
                 // a member of Imake makes Enum.Parse throw, so make must hold "no" or an exact
                 // Imake name.
-                if(Action[i].mode== (Imake)System.Enum.Parse(typeof(Imake),string.Empty+select))
+                if(Action[i].mode== (Imake)System.Enum.Parse(typeof(Imake),select))
                 {
                     return i;
                 }

@@ -94,7 +94,7 @@ public class Katana : MonoBehaviour {
     {
 
         // Ignores colliders under its own root, such as its own sword.
-        if (other.gameObject.transform.root.gameObject != gameObject)
+        if (other.transform.root.gameObject != gameObject)
         {
             if (!dead)
             {
@@ -111,7 +111,7 @@ public class Katana : MonoBehaviour {
                     // dead guards this branch, so finish runs only once.
                     dead = true;
                     easy.me.finish();
-                    HotEnable hottt = Sabre.AddComponent<HotEnable>();
+                    Sabre.AddComponent<HotEnable>();
                     
                 }
                 else
@@ -163,7 +163,7 @@ public class Katana : MonoBehaviour {
 	}
 	void On_DragEnd(Gesture gesture)
 	{
-        Debug.Log(string.Empty + gesture.swipe.ToString ());
+        Debug.Log(gesture.swipe.ToString ());
         if (bot)
         {
             // The bot ignores touch input and attacks only through botte.

@@ -10,10 +10,6 @@ public class TFFPS : MonoBehaviour
     private string fps = "---";
     private float updateRate = 2.0f;
 
-    public TFFPS ()
-    {
-    }
-
     void Start () {
     }
 

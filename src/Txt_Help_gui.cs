@@ -25,25 +25,25 @@ public class Txt_Help_gui : MonoBehaviour {
 			gameObject.SetActive(active_at_end);
 		
 		if(doo == Do.Money){
-			txt.text =str+ string.Empty+GameManager.me.money.ToString() ;
+			txt.text =str+GameManager.me.money.ToString() ;
 		}else if (doo == Do.cost_car)
 		{
 			
 			if (!GameManager.me.car[Menu.me.page].igot)
-			txt.text =str+ string.Empty+Menu.me.Cost*Menu.me.page ;
+			txt.text =str+Menu.me.Cost*Menu.me.page ;
 			else txt.text =string.Empty;
 		}else if (doo == Do.cost_perso)
 		{
 			
 			if (!GameManager.me.perso[Menu.me.page].igot)
-			txt.text =str+ string.Empty+Menu.me.Cost*Menu.me.page ;
+			txt.text =str+Menu.me.Cost*Menu.me.page ;
 				else txt.text =string.Empty;
 		}
 		else if (doo == Do.cost_weapon)
 		{
 			
 			if (!GameManager.me.weapon[Menu.me.page].igot)
-				txt.text =str+ string.Empty+Menu.me.Cost*Menu.me.page ;
+				txt.text =str+Menu.me.Cost*Menu.me.page ;
 			else txt.text =string.Empty;
 		}
 		else if (doo == Do.basic)
@@ -61,7 +61,7 @@ public class Txt_Help_gui : MonoBehaviour {
 		}else if (doo == Do.combo)
 		{
 			if(easy.me.combo != 0)	{
-				txt.text=str+string.Empty+easy.me.combo.ToString();
+				txt.text=str+easy.me.combo.ToString();
 			}	else	{
 				txt.text=string.Empty;
 			}

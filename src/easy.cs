@@ -171,8 +171,7 @@ public class easy : MonoBehaviour {
 		bonus = GameObject.FindGameObjectsWithTag ("Finish");
 		
 		Vector2 vv = Random.insideUnitCircle * Random.Range(2500,3500);
-		Vector3 vv2 = new Vector3(vv.x,0,vv.y);
-		objend.transform.position = vv2;
+		objend.transform.position = new Vector3(vv.x,0,vv.y);
 		yield return new WaitForSeconds(2.5f);
 		ready = true;
 		yield return new WaitForSeconds(60);
@@ -308,7 +307,7 @@ public class easy : MonoBehaviour {
 		if (isfinish) return;
 		drag_float = gesture.GetSwipeOrDragAngle();
 		Drag_vector = Vector2.zero;
-		Debug.Log(string.Empty+ gesture.swipe.ToString());
+		Debug.Log(gesture.swipe.ToString());
 		if (gesture.swipe.ToString() == "Left")
 		{
 			
@@ -357,7 +356,7 @@ public class easy : MonoBehaviour {
 			if (Physics.Raycast(ray, out hit,500,layer_ground.value)  )
 			{
 				if (Input.GetMouseButton (0))	{
-					hit_pos.transform.position = hit.point;
+					hit_pos.position = hit.point;
 				}
 			}
 		}
@@ -442,7 +441,7 @@ public class easy : MonoBehaviour {
 		cam.SetActive(true);
 		cam_player.SetActive(false);
 		scriptplayer.enabled = true;
-		hit_pos.transform.position = player.transform.position;
+		hit_pos.position = player.transform.position;
 	}
 	
 	public	void	player_shoot 	()
@@ -465,7 +464,7 @@ public class easy : MonoBehaviour {
 	
 	IEnumerator dynamit	()
 	{
-		GameObject obj = Instantiate (    Grenade, player.transform.position, Quaternion.identity) as GameObject;
+		Instantiate (    Grenade, player.transform.position, Quaternion.identity);
 		
 		yield return new WaitForSeconds(1);
 	}
@@ -512,8 +511,8 @@ public class easy : MonoBehaviour {
 				
 				is_on = false;
 				Control_car.SetActive(false);
-				cam_car.gameObject.SetActive(false);
-				cam_player.gameObject.SetActive(true);
+				cam_car.SetActive(false);
+				cam_player.SetActive(true);
 				Control_player.SetActive(true);
 				
 				player.transform.position = pos_out.transform.position;
@@ -526,9 +525,9 @@ public class easy : MonoBehaviour {
 				Debug.Log ("Enter Car");
 				is_on = true;
 				
-				cam_car.gameObject.SetActive(true);
+				cam_car.SetActive(true);
 				Control_car.SetActive(true);
-				cam_player.gameObject.SetActive(false);
+				cam_player.SetActive(false);
 				Control_player.SetActive(false);
 				player.SetActive(false);
 				iam = car;

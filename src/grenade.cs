@@ -23,14 +23,14 @@ public class grenade : MonoBehaviour
         yield return new WaitForSeconds(1);
         yield return new WaitForSeconds(1);
         yield return new WaitForSeconds(1);
-        GameObject expo = Instantiate(easy.me.explosion, transform.position, Quaternion.identity) as GameObject;
+        Instantiate(easy.me.explosion, transform.position, Quaternion.identity);
         // Sweeps a radius-20 sphere 20 units upward. An object with several colliders gets several
         // takedmgB messages.
         RaycastHit[] hitall = Physics.SphereCastAll(transform.position, 20, transform.up, 20);
         Debug.Log("hitgrenade" + hitall.Length);
         for (int i = 0; i < hitall.Length; i++)
         {
-            hitall[i].collider.gameObject.transform.gameObject.SendMessage("takedmgB", 50, SendMessageOptions.DontRequireReceiver);
+            hitall[i].collider.gameObject.SendMessage("takedmgB", 50, SendMessageOptions.DontRequireReceiver);
         }
         Destroy(gameObject);
     }
