@@ -183,9 +183,9 @@ public class Basic_anim : MonoBehaviour {
         {
             if(bot)
             {
-                    GameObject zzz=stuff_obj[UnityEngine.Random.Range(0,stuff_obj.Length)];
+                    GameObject weapon_prefab=stuff_obj[UnityEngine.Random.Range(0,stuff_obj.Length)];
 
-                        GameObject weapon=Instantiate(zzz,stuffpos.transform.position,zzz.transform.rotation)as GameObject;
+                        GameObject weapon=Instantiate(weapon_prefab,stuffpos.transform.position,weapon_prefab.transform.rotation)as GameObject;
                         weapon.transform.parent=stuffpos.transform;
                         weapon.transform.localEulerAngles=Vector3.zero;
                         weapon.transform.localPosition=Vector3.zero;
@@ -225,7 +225,7 @@ public class Basic_anim : MonoBehaviour {
     }
     public GameObject hit_forward()
     {
-        RaycastHit tt;
+        RaycastHit hit;
         // The inverted mask hits every layer except this object's own, so the character never hits
         // its own collider.
         int layer=1 << gameObject.layer;
@@ -235,10 +235,10 @@ public class Basic_anim : MonoBehaviour {
         pos.y+=0.35f;
         Debug.DrawLine(pos, pos + transform.forward * 0.5f,Color.red,1f);
         
-        if(Physics.Raycast(pos, transform.forward,out tt,0.5f, layer))
+        if(Physics.Raycast(pos, transform.forward,out hit,0.5f, layer))
         {
-            surfaceNormal = Vector3.Lerp(surfaceNormal, tt.normal, lerpSpeed * Time.deltaTime);
-            return tt.collider.gameObject;
+            surfaceNormal = Vector3.Lerp(surfaceNormal, hit.normal, lerpSpeed * Time.deltaTime);
+            return hit.collider.gameObject;
         }
         return null;
 
@@ -330,12 +330,12 @@ public class Basic_anim : MonoBehaviour {
         // Casting a sphere of radius 15 upward over 15 units catches everything within about 15
         // units of the center, including objects above; dmg_explo then scales the push by
         // distance.
-        RaycastHit [] tt=   Physics.SphereCastAll(transform.position, 15, transform.up,15);
-        for(int i=0;i<tt.Length;i++)
+        RaycastHit [] hits=   Physics.SphereCastAll(transform.position, 15, transform.up,15);
+        for(int i=0;i<hits.Length;i++)
         {
-            if(tt[i].collider.gameObject!=gameObject)
+            if(hits[i].collider.gameObject!=gameObject)
             {
-                tt[i].collider.gameObject.SendMessage("dmg_explo",this,SendMessageOptions.DontRequireReceiver);
+                hits[i].collider.gameObject.SendMessage("dmg_explo",this,SendMessageOptions.DontRequireReceiver);
             }
         }
         
@@ -343,12 +343,12 @@ public class Basic_anim : MonoBehaviour {
 
     public void Shoot(GameObject obj)
     {
-        GameObject GG=Instantiate(obj,transform.position+shootpos,transform.rotation)as GameObject;
+        GameObject missile=Instantiate(obj,transform.position+shootpos,transform.rotation)as GameObject;
 
-         Destroy(GG,1f);
+         Destroy(missile,1f);
         
 
-         GG.GetComponent<Missile>().mono=this;
+         missile.GetComponent<Missile>().mono=this;
 
     }
      public void begin_anim()
@@ -459,8 +459,8 @@ public class Basic_anim : MonoBehaviour {
         }
 
         Debug.Log("TaKEDMG");
-        int dd=select_action(action.make);
-        if(dd!=-1)   
+        int id_action=select_action(action.make);
+        if(id_action!=-1)   
        {
        // The knockback points away from the attacker with a fixed size of 0.5, whatever the
        // atk_power is.
@@ -504,11 +504,11 @@ public class Basic_anim : MonoBehaviour {
          // The horizontal push is direction times factor / 2 (3 at distance 4), and the vertical
          // part is scaled again by the factor (about 18 times the vertical direction at distance
          // 4), so close blasts throw mostly upward.
-         Vector3 vv=( transform.position - action.gameObject.transform.position).normalized*distance/2;
+         Vector3 knockback=( transform.position - action.gameObject.transform.position).normalized*distance/2;
          
-         vv.y*=distance;
+         knockback.y*=distance;
 
-         velocity_boost_on_impact+=vv;
+         velocity_boost_on_impact+=knockback;
 
          life--;
          easy.me.score+=25;
@@ -632,20 +632,20 @@ public class Basic_anim : MonoBehaviour {
                         bh=0;
                         // Range(0,4) on ints excludes 4, so exactly one of the four buttons is
                         // pressed each frame while in range.
-                        int dd =UnityEngine.Random.Range(0,4);
-                        if (dd == 0)
+                        int button =UnityEngine.Random.Range(0,4);
+                        if (button == 0)
                             {
                                 bta=true;
                             }
-                          else if(dd == 1)
+                          else if(button == 1)
                             {
                                 btb=true;
                             } 
-                          else if(dd == 2)
+                          else if(button == 2)
                             {
                                 btx=true;
                             } 
-                          else if(dd == 3)
+                          else if(button == 3)
                             {
                                 bty=true;
                             } 
@@ -660,19 +660,19 @@ public class Basic_anim : MonoBehaviour {
 
     public void hit_ground()
     {
-        RaycastHit tt;
+        RaycastHit hit;
 
         Debug.DrawLine(transform.position, transform.position-transform.up*0.5f,Color.green,1f);
 
         // No layer mask is passed here, unlike hit_forward; a hit within 0.3 units counts as
         // ground.
-        if(Physics.Raycast(transform.position, -transform.up,out tt,100))
+        if(Physics.Raycast(transform.position, -transform.up,out hit,100))
         {
-            if(tt.distance>0.3f)
+            if(hit.distance>0.3f)
             {OnGroud=false;}
             else
             {
-              surfaceNormal = Vector3.Lerp(surfaceNormal, tt.normal, lerpSpeed * Time.deltaTime);
+              surfaceNormal = Vector3.Lerp(surfaceNormal, hit.normal, lerpSpeed * Time.deltaTime);
 
               last_hit=Time.time;
 
@@ -1056,18 +1056,18 @@ if(!bot)
 
 
 
-    public void lookme(GameObject tt)
+    public void lookme(GameObject target)
     {
-        if(tt!=null  && !dead)
+        if(target!=null  && !dead)
         {
 
-        Vector3 tmp = tt.transform.position - this.transform.position;
+        Vector3 dir = target.transform.position - this.transform.position;
 
-        tmp.y=0;
+        dir.y=0;
 
-        Quaternion tmp2 = Quaternion.LookRotation(tmp);
+        Quaternion look_rotation = Quaternion.LookRotation(dir);
         //Use time to make the rotation smoth
-        this.transform.rotation = Quaternion.Lerp(this.transform.rotation, tmp2, Time.deltaTime*4);
+        this.transform.rotation = Quaternion.Lerp(this.transform.rotation, look_rotation, Time.deltaTime*4);
         }
     }
 
@@ -1080,10 +1080,10 @@ if(!bot)
         bool  hit_player= false;
         RaycastHit hit;  //creation d'un raycast point zero
         // Only layer 8 is tested, up to 100 units.
-        int layerr = 1 << 8 ;
+        int layer = 1 << 8 ;
 
 
-        if (Physics.Raycast (pos, look, out hit, 100 ,layerr))
+        if (Physics.Raycast (pos, look, out hit, 100 ,layer))
             {
                 hit_player=true;
             } else 
@@ -1109,10 +1109,10 @@ if(!bot)
                 if(hit.gameObject.GetComponent<CharacterController>()!=null)
         {
           
-            Vector3 altitude=(hit.gameObject.transform.position-transform.position).normalized*Velo_on_dash;
+            Vector3 knockback=(hit.gameObject.transform.position-transform.position).normalized*Velo_on_dash;
             // The target's knockback is replaced instead of being added to, and the GetComponent
             // calls assume every CharacterController also has Basic_anim.
-            hit.gameObject.GetComponent<Basic_anim>().velocity_boost_on_impact=altitude;
+            hit.gameObject.GetComponent<Basic_anim>().velocity_boost_on_impact=knockback;
             hit.gameObject.GetComponent<Basic_anim>().takedmg_direct((int) Dmg_on_dash);
 
            hit.gameObject.GetComponent<Basic_anim>().meca.Play("bighit",0,0); // layers start of the anim
@@ -1228,7 +1228,7 @@ if(!bot)
     /// </summary>
     public Vector3 direction_vector(Direction_vector direct)
     {
-        Vector3 vv=Vector3.zero;
+        Vector3 dir=Vector3.zero;
 
        if(direct ==Direction_vector.nothing)
         {    
@@ -1236,38 +1236,38 @@ if(!bot)
         }
         else if(direct ==Direction_vector.backward)
         {    
-             vv=-transform.forward;
+             dir=-transform.forward;
         }
         else if(direct ==Direction_vector.down)
         {    
-             vv=-transform.up;
+             dir=-transform.up;
         }
         else if(direct ==Direction_vector.forward)
         {    
-             vv=transform.forward;
+             dir=transform.forward;
         }
         else if(direct ==Direction_vector.hit)
         {    
             
             if(Target!=null)
-            vv=( Target.transform.position - transform.position ).normalized ;
+            dir=( Target.transform.position - transform.position ).normalized ;
            else
-            vv=transform.forward;
+            dir=transform.forward;
 
         }
         else if(direct ==Direction_vector.up)
         {    
-             vv=transform.up;
+             dir=transform.up;
         }
         else if(direct ==Direction_vector.up)
         {    
-             vv=transform.right;
+             dir=transform.right;
         }
         else if(direct ==Direction_vector.up)
         {    
-             vv=-transform.right;
+             dir=-transform.right;
         }
-        return vv;
+        return dir;
     }
 
     [SerializeField]

@@ -131,8 +131,8 @@ public class Katana : MonoBehaviour {
         {
             // action stays true whenever the state is not idle, which blocks new attacks until the
             // animation returns to idle.
-            int nun = meca.GetCurrentAnimatorStateInfo(0).fullPathHash;
-            if (nun == Animator.StringToHash("Base Layer.idle"))
+            int resultAnim = meca.GetCurrentAnimatorStateInfo(0).fullPathHash;
+            if (resultAnim == Animator.StringToHash("Base Layer.idle"))
             {
                 action = false;
             }

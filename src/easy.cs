@@ -170,8 +170,8 @@ public class easy : MonoBehaviour {
 		
 		bonus = GameObject.FindGameObjectsWithTag ("Finish");
 		
-		Vector2 vv = Random.insideUnitCircle * Random.Range(2500,3500);
-		objend.transform.position = new Vector3(vv.x,0,vv.y);
+		Vector2 point = Random.insideUnitCircle * Random.Range(2500,3500);
+		objend.transform.position = new Vector3(point.x,0,point.y);
 		yield return new WaitForSeconds(2.5f);
 		ready = true;
 		yield return new WaitForSeconds(60);
@@ -202,21 +202,21 @@ public class easy : MonoBehaviour {
 	}
 	public void Create_car (){
 		GameObject target = start_pos [0];
-		GameObject uu = Instantiate (GameManager.me.car[GameManager.me.incar].iam, target.transform.position, target.transform.rotation) as GameObject;
-		iam = uu;
-		uu.name = "Car";
+		GameObject new_car = Instantiate (GameManager.me.car[GameManager.me.incar].iam, target.transform.position, target.transform.rotation) as GameObject;
+		iam = new_car;
+		new_car.name = "Car";
 	}
 	public void Create_Perso (int iam_int) {
 		
 		GameObject target = start_pos [0];
-		GameObject uu = Instantiate (GameManager.me.perso[GameManager.me.inperso].iam, Vector3.zero, target.transform.rotation) as GameObject;
-		uu.GetComponent<Basic_anim>().iam = iam_int;
-		uu.GetComponent<Basic_anim>().life = 5;
-		iam = uu;
+		GameObject perso = Instantiate (GameManager.me.perso[GameManager.me.inperso].iam, Vector3.zero, target.transform.rotation) as GameObject;
+		perso.GetComponent<Basic_anim>().iam = iam_int;
+		perso.GetComponent<Basic_anim>().life = 5;
+		iam = perso;
 		
-		player = uu;
-		scriptplayer = uu.GetComponent<Basic_anim>();
-		uu.name = "Perso";
+		player = perso;
+		scriptplayer = perso.GetComponent<Basic_anim>();
+		perso.name = "Perso";
 		cam.GetComponent<AutoCam> ().m_Target = iam.transform;
 		cam.GetComponent<AutoCam> ().targetRigidbody = iam.GetComponent<Rigidbody>();
 		inpot[iam_int].play = true ;
@@ -365,13 +365,13 @@ public class easy : MonoBehaviour {
 	{
 		GameObject bot_garvaro = GameManager.me.perso[Random.Range(0,GameManager.me.perso.Count)].iam;
 		int spawn = Random.Range(0,targetspawn.Length);
-		GameObject bot2a = Instantiate (bot_garvaro, targetspawn[spawn].transform.position, targetspawn[spawn].transform.rotation) as GameObject;
-		if (bot2a.GetComponent<Basic_anim>() != null)
+		GameObject new_bot = Instantiate (bot_garvaro, targetspawn[spawn].transform.position, targetspawn[spawn].transform.rotation) as GameObject;
+		if (new_bot.GetComponent<Basic_anim>() != null)
 		{
-			bot2a.GetComponent<Basic_anim>().bot = true;
+			new_bot.GetComponent<Basic_anim>().bot = true;
 			
-			bot2a.GetComponent<Basic_anim>().iam = 0;
-			bot2a.GetComponent<Basic_anim>().life = 4;
+			new_bot.GetComponent<Basic_anim>().iam = 0;
+			new_bot.GetComponent<Basic_anim>().life = 4;
 		}
 	}
 	public	void	hit_player ()
@@ -536,9 +536,9 @@ public class easy : MonoBehaviour {
 		}
 	}
 	public void take_bonus(){
-		int rr = Random.Range(0,sprite.Length);
-		bt_boost.normalSprite = sprite[rr];
-		bt_boost.pressedSprite = sprite[rr];
+		int sprite_index = Random.Range(0,sprite.Length);
+		bt_boost.normalSprite = sprite[sprite_index];
+		bt_boost.pressedSprite = sprite[sprite_index];
 		bt_boost.activated = true;
 		bt_boost.visible = true;
 		son_take_bonus.Play();
@@ -586,7 +586,7 @@ public class easy : MonoBehaviour {
 	
 	public GameObject proche( List<GameObject> arrayPlayers, Vector3 pos ) 
 	{
-		GameObject viz 	= null;
+		GameObject nearest 	= null;
 		float dist 		= 1000;
 		
 		foreach( GameObject player in arrayPlayers ) 	
@@ -594,11 +594,11 @@ public class easy : MonoBehaviour {
 			float currDist =Vector3.Distance(player.transform.position,pos);
 				if (currDist < dist) {
 					dist = currDist;
-					viz = player;
+					nearest = player;
 				}	
 		}
 		
-		return viz;
+		return nearest;
 	}
 	
 	

@@ -19,11 +19,11 @@ public class follow : MonoBehaviour {
 	void Update () {	
      if( target)
 	{		
-        Vector3 tag = transform.position ;		
-		if( x)tag .x = target .transform .position .x;
-		if( y)tag .y = target .transform .position .y;
-		if( z)tag .z = target .transform .position .z;
-          transform .position = tag;
+        Vector3 pos = transform.position ;		
+		if( x)pos .x = target .transform .position .x;
+		if( y)pos .y = target .transform .position .y;
+		if( z)pos .z = target .transform .position .z;
+          transform .position = pos;
 		
 		if( rotat )transform .rotation = target .transform .rotation ;
 	}	
